@@ -1,0 +1,415 @@
+using System;
+using System.Drawing;
+using System.Threading;
+using GeneXus.Application;
+using GeneXus.Data;
+using GeneXus.Data.NTier;
+using GeneXus.Http;
+using GeneXus.Office;
+using GeneXus.Procedure;
+using GeneXus.Utils;
+using GeneXus.WebServices;
+namespace GeneXus.Programs {
+   /// <summary>
+   /// Builds a spreadsheet of broker usage rows held in the web session, with columns chosen by the
+   /// user's column layout. It returns the file name, or an empty name and an error message.
+   /// </summary>
+   public class estadisticaexport : GXProcedure
+   {
+      /// <summary>
+      /// Used when this runs on its own. It creates its own context and loads data stores, so
+      /// cleanup closes connections only in this case.
+      /// </summary>
+      public estadisticaexport( )
+      {
+         context = new GxContext( );
+         DataStoreUtil.LoadDataStores( context);
+         IsMain = true;
+         context.SetDefaultTheme("WorkWithPlusTheme");
+      }
+
+      /// <summary>
+      /// Used when called from another object. The caller owns the context, so its connections stay
+      /// open.
+      /// </summary>
+      public estadisticaexport( IGxContext context )
+      {
+         this.context = context;
+         IsMain = false;
+      }
+
+      public void release( )
+      {
+      }
+
+      public void execute( out string aP0_Filename ,
+                           out string aP1_ErrorMessage )
+      {
+         this.AV12Filename = "" ;
+         this.AV13ErrorMessage = "" ;
+         initialize();
+         executePrivate();
+         aP0_Filename=this.AV12Filename;
+         aP1_ErrorMessage=this.AV13ErrorMessage;
+      }
+
+      /// <summary>
+      /// Gives the file name through the out parameter and returns the error message, which is
+      /// empty on success.
+      /// </summary>
+      public string executeUdp( out string aP0_Filename )
+      {
+         execute(out aP0_Filename, out aP1_ErrorMessage);
+         return AV13ErrorMessage ;
+      }
+
+      /// <summary>
+      /// Queues the export on a thread pool worker built with a fresh context that copies this
+      /// one's submit settings.
+      /// </summary>
+      public void executeSubmit( out string aP0_Filename ,
+                                 out string aP1_ErrorMessage )
+      {
+         estadisticaexport objestadisticaexport;
+         objestadisticaexport = new estadisticaexport();
+         objestadisticaexport.AV12Filename = "" ;
+         objestadisticaexport.AV13ErrorMessage = "" ;
+         objestadisticaexport.context.SetSubmitInitialConfig(context);
+         objestadisticaexport.initialize();
+         System.Threading.ThreadPool.QueueUserWorkItem( GXProcedure.PropagateCulture(new System.Threading.WaitCallback( executePrivateCatch )), objestadisticaexport);
+         aP0_Filename=this.AV12Filename;
+         aP1_ErrorMessage=this.AV13ErrorMessage;
+      }
+
+      private void executePrivateCatch( Object stateInfo )
+      {
+         try
+         {
+            ((estadisticaexport)stateInfo).executePrivate();
+         }
+         catch ( Exception e )
+         {
+            GXUtil.SaveToEventLog("Upgrades for Test", e);
+            throw e;
+         }
+      }
+
+      /// <summary>
+      /// If the user may not view statistics, they are sent to the not-authorized page and nothing
+      /// is written, so both outputs stay empty. Every path ends in cleanup.
+      /// </summary>
+      private void executePrivate( )
+      {
+         GXt_boolean1 = AV8IsAuthorized;
+         new wwpbaseobjects.secisauthbyfunctionalitykey(context ).execute(  "Estadistica", out  GXt_boolean1) ;
+         AV8IsAuthorized = GXt_boolean1;
+         if ( ! AV8IsAuthorized )
+         {
+            CallWebObject("wwpbaseobjects.notauthorized.aspx?" + GXUtil.UrlEncode(StringUtil.RTrim(AV38Pgmname)));
+            context.wjLocDisableFrm = 1;
+         }
+         if ( AV8IsAuthorized )
+         {
+            new wwpbaseobjects.loadwwpcontext(context ).execute( out  AV9WWPContext) ;
+            /* Execute user subroutine: 'LOADEXCELDOCUMENT' */
+            S111 ();
+            if ( returnInSub )
+            {
+               cleanup();
+               return;
+            }
+            // Row 1 holds the headers. Data rows start at row 2, because the row is increased
+            // before each item is written. An empty collection leaves only the header row.
+            AV14CellRow = 1;
+            AV15FirstColumn = 1;
+            /* Execute user subroutine: 'ADDHEADERS' */
+            S191 ();
+            if ( returnInSub )
+            {
+               cleanup();
+               return;
+            }
+            /* Execute user subroutine: 'ADDFILTERS' */
+            S131 ();
+            if ( returnInSub )
+            {
+               cleanup();
+               return;
+            }
+            /* Execute user subroutine: 'ADDDATA' */
+            S151 ();
+            if ( returnInSub )
+            {
+               cleanup();
+               return;
+            }
+            /* Execute user subroutine: 'CLOSEDOCUMENT' */
+            S181 ();
+            if ( returnInSub )
+            {
+               cleanup();
+               return;
+            }
+         }
+         cleanup();
+      }
+
+      protected void S111( )
+      {
+         /* 'LOADEXCELDOCUMENT' Routine */
+         AV16Random = (int)(NumberUtil.Random( )*10000);
+         // NumberUtil.Random() times 10000, cast to int, gives 0 to 9999. For example, 0.42317
+         // gives 4231 and the name "EstadisticaExport-4231.xlsx".
+         AV12Filename = "EstadisticaExport-" + StringUtil.Trim( StringUtil.Str( (decimal)(AV16Random), 8, 0)) + ".xlsx";
+         AV11ExcelDocument.Open(AV12Filename);
+         /* Execute user subroutine: 'CHECKSTATUS' */
+         S121 ();
+         if ( returnInSub )
+         {
+            returnInSub = true;
+            if (true) return;
+         }
+         // Runs only after the open succeeded. It starts the sheet empty.
+         AV11ExcelDocument.Clear();
+      }
+
+      protected void S131( )
+      {
+         /* 'ADDFILTERS' Routine */
+         AV30VisibleColumnCount = 0;
+         // A layout stored in the session wins over the default and saved layouts.
+         if ( StringUtil.StrCmp(AV18Session.Get("EstadisticaColumnsSelector"), "") != 0 )
+         {
+            AV25ColumnsSelectorXML = AV18Session.Get("EstadisticaColumnsSelector");
+            AV23ColumnsSelector.FromXml(AV25ColumnsSelectorXML, null, "WWPColumnsSelector", "PortalCorredores");
+         }
+         else
+         {
+            /* Execute user subroutine: 'DEFAULTCOLUMNSSELECTOR' */
+            S141 ();
+            if (returnInSub) return;
+         }
+         AV39GXV1 = 1;
+         while ( AV39GXV1 <= AV23ColumnsSelector.gxTpr_Columns.Count )
+         {
+            AV35ColumnsSelector_Column = ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(AV39GXV1));
+            // Hidden columns do not use up a cell, so headers pack to the left with no gaps.
+            // ADDDATA packs the same way to keep data under its header.
+            if ( AV35ColumnsSelector_Column.gxTpr_Isvisible )
+            {
+               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Text = context.GetMessage( ((StringUtil.StrCmp(StringUtil.RTrim( AV35ColumnsSelector_Column.gxTpr_Displayname), "")==0) ? AV35ColumnsSelector_Column.gxTpr_Columnname : AV35ColumnsSelector_Column.gxTpr_Displayname), "");
+               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Bold = 1;
+               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Color = 11;
+               AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
+            }
+            AV39GXV1 = (int)(AV39GXV1+1);
+         }
+      }
+
+      protected void S151( )
+      {
+         /* 'ADDDATA' Routine */
+         AV22SDTUsoCorredor.FromJSonString(AV34WebSession.Get("SDTUsoCorredor"), null);
+         AV40GXV2 = 1;
+         while ( AV40GXV2 <= AV22SDTUsoCorredor.Count )
+         {
+            AV17SDTUsoCorredorItem = ((SdtSDTUsoCorredor_SDTUsoCorredorItem)AV22SDTUsoCorredor.Item(AV40GXV2));
+            AV14CellRow = (int)(AV14CellRow+1);
+            /* Execute user subroutine: 'PREPARECELLSVALUES' */
+            S161 ();
+            if (returnInSub) return;
+            AV30VisibleColumnCount = 0;
+            // Columns are taken by position 1 to 6, in the order DEFAULTCOLUMNSSELECTOR adds them.
+            // Any layout used here must keep that order and at least six columns, or values land
+            // under the wrong header.
+            if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(1)).gxTpr_Isvisible )
+            {
+               GXt_char2 = "";
+               new wwpbaseobjects.wwp_export_securetext(context ).execute(  AV17SDTUsoCorredorItem.gxTpr_Corredorcodidentificador, out  GXt_char2) ;
+               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Text = GXt_char2;
+               AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
+            }
+            if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(2)).gxTpr_Isvisible )
+            {
+               GXt_char2 = "";
+               new wwpbaseobjects.wwp_export_securetext(context ).execute(  AV17SDTUsoCorredorItem.gxTpr_Corredornombrecompleto, out  GXt_char2) ;
+               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Text = GXt_char2;
+               AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
+            }
+            if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(3)).gxTpr_Isvisible )
+            {
+               // The date format is set before each date cell is written.
+               AV11ExcelDocument.SetDateFormat(context, 8, 5, 0, 3, "/", ":", " ");
+               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Date = AV17SDTUsoCorredorItem.gxTpr_Pconsultafechahora;
+               AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
+            }
+            if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(4)).gxTpr_Isvisible )
+            {
+               // Cell numbers are doubles, so the access count is converted.
+               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Number = (double)(AV17SDTUsoCorredorItem.gxTpr_Corredorcantidadacceso);
+               AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
+            }
+            if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(5)).gxTpr_Isvisible )
+            {
+               GXt_char2 = "";
+               new wwpbaseobjects.wwp_export_securetext(context ).execute(  AV17SDTUsoCorredorItem.gxTpr_Corredoraceptacionconvenio, out  GXt_char2) ;
+               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Text = GXt_char2;
+               AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
+            }
+            if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(6)).gxTpr_Isvisible )
+            {
+               AV11ExcelDocument.SetDateFormat(context, 8, 5, 0, 3, "/", ":", " ");
+               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Date = AV17SDTUsoCorredorItem.gxTpr_Corredorfechaaceptacionconvenio;
+               AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
+            }
+            /* Execute user subroutine: 'GRIDDETAILROWROUTINE' */
+            S171 ();
+            if (returnInSub) return;
+            AV40GXV2 = (int)(AV40GXV2+1);
+         }
+      }
+
+      protected void S181( )
+      {
+         /* 'CLOSEDOCUMENT' Routine */
+         AV11ExcelDocument.Save();
+         /* Execute user subroutine: 'CHECKSTATUS' */
+         S121 ();
+         if ( returnInSub )
+         {
+            returnInSub = true;
+            if (true) return;
+         }
+         AV11ExcelDocument.Close();
+      }
+
+      /// <summary>
+      /// On an error, the file name is cleared, the message is kept, the document is closed and
+      /// returnInSub is set, so every caller stops before further steps.
+      /// </summary>
+      protected void S121( )
+      {
+         /* 'CHECKSTATUS' Routine */
+         if ( AV11ExcelDocument.ErrCode != 0 )
+         {
+            AV12Filename = "";
+            AV13ErrorMessage = AV11ExcelDocument.ErrDescription;
+            AV11ExcelDocument.Close();
+            returnInSub = true;
+            if (true) return;
+         }
+      }
+
+      protected void S141( )
+      {
+         /* 'DEFAULTCOLUMNSSELECTOR' Routine */
+         AV23ColumnsSelector = new wwpbaseobjects.SdtWWPColumnsSelector(context);
+         // All six columns start visible. This order must match the positions read in ADDDATA.
+         new wwpbaseobjects.wwp_columnsselector_add(context ).execute(ref  AV23ColumnsSelector,  "RUT",  true) ;
+         new wwpbaseobjects.wwp_columnsselector_add(context ).execute(ref  AV23ColumnsSelector,  "CORREDOR",  true) ;
+         new wwpbaseobjects.wwp_columnsselector_add(context ).execute(ref  AV23ColumnsSelector,  "FECHA ÚLTIMO ACCESO",  true) ;
+         new wwpbaseobjects.wwp_columnsselector_add(context ).execute(ref  AV23ColumnsSelector,  "CANTIDAD ACCESO",  true) ;
+         new wwpbaseobjects.wwp_columnsselector_add(context ).execute(ref  AV23ColumnsSelector,  "ACUERDO",  true) ;
+         new wwpbaseobjects.wwp_columnsselector_add(context ).execute(ref  AV23ColumnsSelector,  "FECHA ACEPTACIÓN",  true) ;
+         GXt_char2 = AV26UserCustomValue;
+         new wwpbaseobjects.loadcolumnsselectorstate(context ).execute(  "EstadisticaColumnsSelector", out  GXt_char2) ;
+         AV26UserCustomValue = GXt_char2;
+         // A layout the user saved is merged over the defaults only when one exists. Otherwise all
+         // six columns stay visible.
+         if ( ! String.IsNullOrEmpty(StringUtil.RTrim( AV26UserCustomValue)) )
+         {
+            AV24ColumnsSelectorAux.FromXml(AV26UserCustomValue, null, "WWPColumnsSelector", "PortalCorredores");
+            new wwpbaseobjects.wwp_columnselector_updatecolumns(context ).execute(ref  AV24ColumnsSelectorAux, ref  AV23ColumnsSelector) ;
+         }
+      }
+
+      protected void S191( )
+      {
+         /* 'ADDHEADERS' Routine */
+         if ( StringUtil.StrCmp(AV18Session.Get("EstadisticaGridState"), "") == 0 )
+         {
+            // With no grid state in the session, the saved one is loaded instead.
+            AV20GridState.FromXml(new wwpbaseobjects.loadgridstate(context ).executeUdp(  "EstadisticaGridState"), null, "WWPGridState", "PortalCorredores");
+         }
+         else
+         {
+            AV20GridState.FromXml(AV18Session.Get("EstadisticaGridState"), null, "WWPGridState", "PortalCorredores");
+         }
+      }
+
+      protected void S161( )
+      {
+         /* 'PREPARECELLSVALUES' Routine */
+      }
+
+      protected void S171( )
+      {
+         /* 'GRIDDETAILROWROUTINE' Routine */
+      }
+
+      public override void cleanup( )
+      {
+         CloseOpenCursors();
+         if ( IsMain )
+         {
+            context.CloseConnections();
+         }
+         exitApplication();
+      }
+
+      protected void CloseOpenCursors( )
+      {
+      }
+
+      public override void initialize( )
+      {
+         AV38Pgmname = "";
+         AV9WWPContext = new wwpbaseobjects.SdtWWPContext(context);
+         AV11ExcelDocument = new ExcelDocumentI();
+         AV18Session = context.GetSession();
+         AV25ColumnsSelectorXML = "";
+         AV23ColumnsSelector = new wwpbaseobjects.SdtWWPColumnsSelector(context);
+         AV35ColumnsSelector_Column = new wwpbaseobjects.SdtWWPColumnsSelector_Column(context);
+         AV22SDTUsoCorredor = new GXBaseCollection<SdtSDTUsoCorredor_SDTUsoCorredorItem>( context, "SDTUsoCorredorItem", "PortalCorredores");
+         AV34WebSession = context.GetSession();
+         AV17SDTUsoCorredorItem = new SdtSDTUsoCorredor_SDTUsoCorredorItem(context);
+         AV26UserCustomValue = "";
+         GXt_char2 = "";
+         AV24ColumnsSelectorAux = new wwpbaseobjects.SdtWWPColumnsSelector(context);
+         AV20GridState = new wwpbaseobjects.SdtWWPGridState(context);
+         AV38Pgmname = "EstadisticaExport";
+         /* GeneXus formulas. */
+         AV38Pgmname = "EstadisticaExport";
+         context.Gx_err = 0;
+      }
+
+      private int AV14CellRow ;
+      private int AV15FirstColumn ;
+      private int AV16Random ;
+      private int AV39GXV1 ;
+      private int AV40GXV2 ;
+      private long AV30VisibleColumnCount ;
+      private string AV38Pgmname ;
+      private string GXt_char2 ;
+      private bool AV8IsAuthorized ;
+      private bool GXt_boolean1 ;
+      private bool returnInSub ;
+      private string AV25ColumnsSelectorXML ;
+      private string AV26UserCustomValue ;
+      private string AV13ErrorMessage ;
+      private string AV12Filename ;
+      private IGxSession AV18Session ;
+      private IGxSession AV34WebSession ;
+      private string aP0_Filename ;
+      private string aP1_ErrorMessage ;
+      private ExcelDocumentI AV11ExcelDocument ;
+      private GXBaseCollection<SdtSDTUsoCorredor_SDTUsoCorredorItem> AV22SDTUsoCorredor ;
+      private wwpbaseobjects.SdtWWPContext AV9WWPContext ;
+      private SdtSDTUsoCorredor_SDTUsoCorredorItem AV17SDTUsoCorredorItem ;
+      private wwpbaseobjects.SdtWWPGridState AV20GridState ;
+      private wwpbaseobjects.SdtWWPColumnsSelector AV23ColumnsSelector ;
+      private wwpbaseobjects.SdtWWPColumnsSelector AV24ColumnsSelectorAux ;
+      private wwpbaseobjects.SdtWWPColumnsSelector_Column AV35ColumnsSelector_Column ;
+   }
+
+}

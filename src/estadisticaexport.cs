@@ -112,7 +112,7 @@ namespace GeneXus.Programs {
          {
             new wwpbaseobjects.loadwwpcontext(context ).execute( out  AV9WWPContext) ;
             /* Execute user subroutine: 'LOADEXCELDOCUMENT' */
-            S111 ();
+            LoadExcelDocument ();
             if ( returnInSub )
             {
                cleanup();
@@ -122,29 +122,29 @@ namespace GeneXus.Programs {
             // before each item is written. An empty collection leaves only the header row.
             AV14CellRow = 1;
             AV15FirstColumn = 1;
-            /* Execute user subroutine: 'ADDHEADERS' */
-            S191 ();
+            /* Execute user subroutine: 'LOADGRIDSTATE' */
+            LoadGridState ();
             if ( returnInSub )
             {
                cleanup();
                return;
             }
-            /* Execute user subroutine: 'ADDFILTERS' */
-            S131 ();
+            /* Execute user subroutine: 'ADDHEADERS' */
+            AddHeaders ();
             if ( returnInSub )
             {
                cleanup();
                return;
             }
             /* Execute user subroutine: 'ADDDATA' */
-            S151 ();
+            AddData ();
             if ( returnInSub )
             {
                cleanup();
                return;
             }
             /* Execute user subroutine: 'CLOSEDOCUMENT' */
-            S181 ();
+            CloseDocument ();
             if ( returnInSub )
             {
                cleanup();
@@ -154,7 +154,7 @@ namespace GeneXus.Programs {
          cleanup();
       }
 
-      protected void S111( )
+      protected void LoadExcelDocument( )
       {
          /* 'LOADEXCELDOCUMENT' Routine */
          AV16Random = (int)(NumberUtil.Random( )*10000);
@@ -163,7 +163,7 @@ namespace GeneXus.Programs {
          AV12Filename = "EstadisticaExport-" + StringUtil.Trim( StringUtil.Str( (decimal)(AV16Random), 8, 0)) + ".xlsx";
          AV11ExcelDocument.Open(AV12Filename);
          /* Execute user subroutine: 'CHECKSTATUS' */
-         S121 ();
+         CheckStatus ();
          if ( returnInSub )
          {
             returnInSub = true;
@@ -173,9 +173,9 @@ namespace GeneXus.Programs {
          AV11ExcelDocument.Clear();
       }
 
-      protected void S131( )
+      protected void AddHeaders( )
       {
-         /* 'ADDFILTERS' Routine */
+         /* 'ADDHEADERS' Routine */
          AV30VisibleColumnCount = 0;
          // A layout stored in the session wins over the default and saved layouts.
          if ( StringUtil.StrCmp(AV18Session.Get("EstadisticaColumnsSelector"), "") != 0 )
@@ -186,7 +186,7 @@ namespace GeneXus.Programs {
          else
          {
             /* Execute user subroutine: 'DEFAULTCOLUMNSSELECTOR' */
-            S141 ();
+            DefaultColumnsSelector ();
             if (returnInSub) return;
          }
          AV39GXV1 = 1;
@@ -206,7 +206,7 @@ namespace GeneXus.Programs {
          }
       }
 
-      protected void S151( )
+      protected void AddData( )
       {
          /* 'ADDDATA' Routine */
          AV22SDTUsoCorredor.FromJSonString(AV34WebSession.Get("SDTUsoCorredor"), null);
@@ -216,7 +216,7 @@ namespace GeneXus.Programs {
             AV17SDTUsoCorredorItem = ((SdtSDTUsoCorredor_SDTUsoCorredorItem)AV22SDTUsoCorredor.Item(AV40GXV2));
             AV14CellRow = (int)(AV14CellRow+1);
             /* Execute user subroutine: 'PREPARECELLSVALUES' */
-            S161 ();
+            PrepareCellsValues ();
             if (returnInSub) return;
             AV30VisibleColumnCount = 0;
             // Columns are taken by position 1 to 6, in the order DEFAULTCOLUMNSSELECTOR adds them.
@@ -263,18 +263,18 @@ namespace GeneXus.Programs {
                AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
             }
             /* Execute user subroutine: 'GRIDDETAILROWROUTINE' */
-            S171 ();
+            GridDetailRowRoutine ();
             if (returnInSub) return;
             AV40GXV2 = (int)(AV40GXV2+1);
          }
       }
 
-      protected void S181( )
+      protected void CloseDocument( )
       {
          /* 'CLOSEDOCUMENT' Routine */
          AV11ExcelDocument.Save();
          /* Execute user subroutine: 'CHECKSTATUS' */
-         S121 ();
+         CheckStatus ();
          if ( returnInSub )
          {
             returnInSub = true;
@@ -287,7 +287,7 @@ namespace GeneXus.Programs {
       /// On an error, the file name is cleared, the message is kept, the document is closed and
       /// returnInSub is set, so every caller stops before further steps.
       /// </summary>
-      protected void S121( )
+      protected void CheckStatus( )
       {
          /* 'CHECKSTATUS' Routine */
          if ( AV11ExcelDocument.ErrCode != 0 )
@@ -300,7 +300,7 @@ namespace GeneXus.Programs {
          }
       }
 
-      protected void S141( )
+      protected void DefaultColumnsSelector( )
       {
          /* 'DEFAULTCOLUMNSSELECTOR' Routine */
          AV23ColumnsSelector = new wwpbaseobjects.SdtWWPColumnsSelector(context);
@@ -323,9 +323,9 @@ namespace GeneXus.Programs {
          }
       }
 
-      protected void S191( )
+      protected void LoadGridState( )
       {
-         /* 'ADDHEADERS' Routine */
+         /* 'LOADGRIDSTATE' Routine */
          if ( StringUtil.StrCmp(AV18Session.Get("EstadisticaGridState"), "") == 0 )
          {
             // With no grid state in the session, the saved one is loaded instead.
@@ -337,12 +337,12 @@ namespace GeneXus.Programs {
          }
       }
 
-      protected void S161( )
+      protected void PrepareCellsValues( )
       {
          /* 'PREPARECELLSVALUES' Routine */
       }
 
-      protected void S171( )
+      protected void GridDetailRowRoutine( )
       {
          /* 'GRIDDETAILROWROUTINE' Routine */
       }

@@ -100,9 +100,7 @@ namespace GeneXus.Programs {
       /// </summary>
       private void executePrivate( )
       {
-         GXt_boolean1 = AV8IsAuthorized;
-         new wwpbaseobjects.secisauthbyfunctionalitykey(context ).execute(  "Estadistica", out  GXt_boolean1) ;
-         AV8IsAuthorized = GXt_boolean1;
+         new wwpbaseobjects.secisauthbyfunctionalitykey(context ).execute(  "Estadistica", out  AV8IsAuthorized) ;
          if ( ! AV8IsAuthorized )
          {
             CallWebObject("wwpbaseobjects.notauthorized.aspx?" + GXUtil.UrlEncode(StringUtil.RTrim(AV38Pgmname)));
@@ -189,10 +187,10 @@ namespace GeneXus.Programs {
             DefaultColumnsSelector ();
             if (returnInSub) return;
          }
-         AV39GXV1 = 1;
-         while ( AV39GXV1 <= AV23ColumnsSelector.gxTpr_Columns.Count )
+         AV39ColumnIndex = 1;
+         while ( AV39ColumnIndex <= AV23ColumnsSelector.gxTpr_Columns.Count )
          {
-            AV35ColumnsSelector_Column = ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(AV39GXV1));
+            AV35ColumnsSelector_Column = ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(AV39ColumnIndex));
             // Hidden columns do not use up a cell, so headers pack to the left with no gaps.
             // ADDDATA packs the same way to keep data under its header.
             if ( AV35ColumnsSelector_Column.gxTpr_Isvisible )
@@ -202,7 +200,7 @@ namespace GeneXus.Programs {
                AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Color = 11;
                AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
             }
-            AV39GXV1 = (int)(AV39GXV1+1);
+            AV39ColumnIndex = (int)(AV39ColumnIndex+1);
          }
       }
 
@@ -210,10 +208,10 @@ namespace GeneXus.Programs {
       {
          /* 'ADDDATA' Routine */
          AV22SDTUsoCorredor.FromJSonString(AV34WebSession.Get("SDTUsoCorredor"), null);
-         AV40GXV2 = 1;
-         while ( AV40GXV2 <= AV22SDTUsoCorredor.Count )
+         AV40ItemIndex = 1;
+         while ( AV40ItemIndex <= AV22SDTUsoCorredor.Count )
          {
-            AV17SDTUsoCorredorItem = ((SdtSDTUsoCorredor_SDTUsoCorredorItem)AV22SDTUsoCorredor.Item(AV40GXV2));
+            AV17SDTUsoCorredorItem = ((SdtSDTUsoCorredor_SDTUsoCorredorItem)AV22SDTUsoCorredor.Item(AV40ItemIndex));
             AV14CellRow = (int)(AV14CellRow+1);
             /* Execute user subroutine: 'PREPARECELLSVALUES' */
             PrepareCellsValues ();
@@ -224,16 +222,14 @@ namespace GeneXus.Programs {
             // under the wrong header.
             if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(1)).gxTpr_Isvisible )
             {
-               GXt_char2 = "";
-               new wwpbaseobjects.wwp_export_securetext(context ).execute(  AV17SDTUsoCorredorItem.gxTpr_Corredorcodidentificador, out  GXt_char2) ;
-               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Text = GXt_char2;
+               new wwpbaseobjects.wwp_export_securetext(context ).execute(  AV17SDTUsoCorredorItem.gxTpr_Corredorcodidentificador, out  securedText) ;
+               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Text = securedText;
                AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
             }
             if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(2)).gxTpr_Isvisible )
             {
-               GXt_char2 = "";
-               new wwpbaseobjects.wwp_export_securetext(context ).execute(  AV17SDTUsoCorredorItem.gxTpr_Corredornombrecompleto, out  GXt_char2) ;
-               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Text = GXt_char2;
+               new wwpbaseobjects.wwp_export_securetext(context ).execute(  AV17SDTUsoCorredorItem.gxTpr_Corredornombrecompleto, out  securedText) ;
+               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Text = securedText;
                AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
             }
             if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(3)).gxTpr_Isvisible )
@@ -251,9 +247,8 @@ namespace GeneXus.Programs {
             }
             if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(5)).gxTpr_Isvisible )
             {
-               GXt_char2 = "";
-               new wwpbaseobjects.wwp_export_securetext(context ).execute(  AV17SDTUsoCorredorItem.gxTpr_Corredoraceptacionconvenio, out  GXt_char2) ;
-               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Text = GXt_char2;
+               new wwpbaseobjects.wwp_export_securetext(context ).execute(  AV17SDTUsoCorredorItem.gxTpr_Corredoraceptacionconvenio, out  securedText) ;
+               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Text = securedText;
                AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
             }
             if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(6)).gxTpr_Isvisible )
@@ -265,7 +260,7 @@ namespace GeneXus.Programs {
             /* Execute user subroutine: 'GRIDDETAILROWROUTINE' */
             GridDetailRowRoutine ();
             if (returnInSub) return;
-            AV40GXV2 = (int)(AV40GXV2+1);
+            AV40ItemIndex = (int)(AV40ItemIndex+1);
          }
       }
 
@@ -311,9 +306,7 @@ namespace GeneXus.Programs {
          new wwpbaseobjects.wwp_columnsselector_add(context ).execute(ref  AV23ColumnsSelector,  "CANTIDAD ACCESO",  true) ;
          new wwpbaseobjects.wwp_columnsselector_add(context ).execute(ref  AV23ColumnsSelector,  "ACUERDO",  true) ;
          new wwpbaseobjects.wwp_columnsselector_add(context ).execute(ref  AV23ColumnsSelector,  "FECHA ACEPTACIÓN",  true) ;
-         GXt_char2 = AV26UserCustomValue;
-         new wwpbaseobjects.loadcolumnsselectorstate(context ).execute(  "EstadisticaColumnsSelector", out  GXt_char2) ;
-         AV26UserCustomValue = GXt_char2;
+         new wwpbaseobjects.loadcolumnsselectorstate(context ).execute(  "EstadisticaColumnsSelector", out  AV26UserCustomValue) ;
          // A layout the user saved is merged over the defaults only when one exists. Otherwise all
          // six columns stay visible.
          if ( ! String.IsNullOrEmpty(StringUtil.RTrim( AV26UserCustomValue)) )
@@ -374,7 +367,7 @@ namespace GeneXus.Programs {
          AV34WebSession = context.GetSession();
          AV17SDTUsoCorredorItem = new SdtSDTUsoCorredor_SDTUsoCorredorItem(context);
          AV26UserCustomValue = "";
-         GXt_char2 = "";
+         securedText = "";
          AV24ColumnsSelectorAux = new wwpbaseobjects.SdtWWPColumnsSelector(context);
          AV20GridState = new wwpbaseobjects.SdtWWPGridState(context);
          AV38Pgmname = "EstadisticaExport";
@@ -386,13 +379,12 @@ namespace GeneXus.Programs {
       private int AV14CellRow ;
       private int AV15FirstColumn ;
       private int AV16Random ;
-      private int AV39GXV1 ;
-      private int AV40GXV2 ;
+      private int AV39ColumnIndex ;
+      private int AV40ItemIndex ;
       private long AV30VisibleColumnCount ;
       private string AV38Pgmname ;
-      private string GXt_char2 ;
+      private string securedText ;
       private bool AV8IsAuthorized ;
-      private bool GXt_boolean1 ;
       private bool returnInSub ;
       private string AV25ColumnsSelectorXML ;
       private string AV26UserCustomValue ;

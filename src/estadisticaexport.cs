@@ -158,7 +158,7 @@ namespace GeneXus.Programs {
          AV16Random = (int)(NumberUtil.Random( )*10000);
          // NumberUtil.Random() times 10000, cast to int, gives 0 to 9999. For example, 0.42317
          // gives 4231 and the name "EstadisticaExport-4231.xlsx".
-         AV12Filename = "EstadisticaExport-" + StringUtil.Trim( StringUtil.Str( (decimal)(AV16Random), 8, 0)) + ".xlsx";
+         AV12Filename = "EstadisticaExport-" + StringUtil.Trim( StringUtil.Str( AV16Random, 8, 0)) + ".xlsx";
          AV11ExcelDocument.Open(AV12Filename);
          /* Execute user subroutine: 'CHECKSTATUS' */
          CheckStatus ();
@@ -190,7 +190,7 @@ namespace GeneXus.Programs {
          AV39ColumnIndex = 1;
          while ( AV39ColumnIndex <= AV23ColumnsSelector.gxTpr_Columns.Count )
          {
-            AV35ColumnsSelector_Column = ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(AV39ColumnIndex));
+            AV35ColumnsSelector_Column = AV23ColumnsSelector.gxTpr_Columns.Item(AV39ColumnIndex);
             // Hidden columns do not use up a cell, so headers pack to the left with no gaps.
             // ADDDATA packs the same way to keep data under its header.
             if ( AV35ColumnsSelector_Column.gxTpr_Isvisible )
@@ -198,9 +198,9 @@ namespace GeneXus.Programs {
                AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Text = context.GetMessage( ((StringUtil.StrCmp(StringUtil.RTrim( AV35ColumnsSelector_Column.gxTpr_Displayname), "")==0) ? AV35ColumnsSelector_Column.gxTpr_Columnname : AV35ColumnsSelector_Column.gxTpr_Displayname), "");
                AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Bold = 1;
                AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Color = 11;
-               AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
+               AV30VisibleColumnCount = AV30VisibleColumnCount+1;
             }
-            AV39ColumnIndex = (int)(AV39ColumnIndex+1);
+            AV39ColumnIndex = AV39ColumnIndex+1;
          }
       }
 
@@ -211,8 +211,8 @@ namespace GeneXus.Programs {
          AV40ItemIndex = 1;
          while ( AV40ItemIndex <= AV22SDTUsoCorredor.Count )
          {
-            AV17SDTUsoCorredorItem = ((SdtSDTUsoCorredor_SDTUsoCorredorItem)AV22SDTUsoCorredor.Item(AV40ItemIndex));
-            AV14CellRow = (int)(AV14CellRow+1);
+            AV17SDTUsoCorredorItem = AV22SDTUsoCorredor.Item(AV40ItemIndex);
+            AV14CellRow = AV14CellRow+1;
             /* Execute user subroutine: 'PREPARECELLSVALUES' */
             PrepareCellsValues ();
             if (returnInSub) return;
@@ -220,47 +220,47 @@ namespace GeneXus.Programs {
             // Columns are taken by position 1 to 6, in the order DEFAULTCOLUMNSSELECTOR adds them.
             // Any layout used here must keep that order and at least six columns, or values land
             // under the wrong header.
-            if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(1)).gxTpr_Isvisible )
+            if ( AV23ColumnsSelector.gxTpr_Columns.Item(1).gxTpr_Isvisible )
             {
                new wwpbaseobjects.wwp_export_securetext(context ).execute(  AV17SDTUsoCorredorItem.gxTpr_Corredorcodidentificador, out  securedText) ;
                AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Text = securedText;
-               AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
+               AV30VisibleColumnCount = AV30VisibleColumnCount+1;
             }
-            if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(2)).gxTpr_Isvisible )
+            if ( AV23ColumnsSelector.gxTpr_Columns.Item(2).gxTpr_Isvisible )
             {
                new wwpbaseobjects.wwp_export_securetext(context ).execute(  AV17SDTUsoCorredorItem.gxTpr_Corredornombrecompleto, out  securedText) ;
                AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Text = securedText;
-               AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
+               AV30VisibleColumnCount = AV30VisibleColumnCount+1;
             }
-            if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(3)).gxTpr_Isvisible )
+            if ( AV23ColumnsSelector.gxTpr_Columns.Item(3).gxTpr_Isvisible )
             {
                // The date format is set before each date cell is written.
                AV11ExcelDocument.SetDateFormat(context, 8, 5, 0, 3, "/", ":", " ");
                AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Date = AV17SDTUsoCorredorItem.gxTpr_Pconsultafechahora;
-               AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
+               AV30VisibleColumnCount = AV30VisibleColumnCount+1;
             }
-            if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(4)).gxTpr_Isvisible )
+            if ( AV23ColumnsSelector.gxTpr_Columns.Item(4).gxTpr_Isvisible )
             {
                // Cell numbers are doubles, so the access count is converted.
-               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Number = (double)(AV17SDTUsoCorredorItem.gxTpr_Corredorcantidadacceso);
-               AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
+               AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Number = AV17SDTUsoCorredorItem.gxTpr_Corredorcantidadacceso;
+               AV30VisibleColumnCount = AV30VisibleColumnCount+1;
             }
-            if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(5)).gxTpr_Isvisible )
+            if ( AV23ColumnsSelector.gxTpr_Columns.Item(5).gxTpr_Isvisible )
             {
                new wwpbaseobjects.wwp_export_securetext(context ).execute(  AV17SDTUsoCorredorItem.gxTpr_Corredoraceptacionconvenio, out  securedText) ;
                AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Text = securedText;
-               AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
+               AV30VisibleColumnCount = AV30VisibleColumnCount+1;
             }
-            if ( ((wwpbaseobjects.SdtWWPColumnsSelector_Column)AV23ColumnsSelector.gxTpr_Columns.Item(6)).gxTpr_Isvisible )
+            if ( AV23ColumnsSelector.gxTpr_Columns.Item(6).gxTpr_Isvisible )
             {
                AV11ExcelDocument.SetDateFormat(context, 8, 5, 0, 3, "/", ":", " ");
                AV11ExcelDocument.get_Cells(AV14CellRow, (int)(AV15FirstColumn+AV30VisibleColumnCount), 1, 1).Date = AV17SDTUsoCorredorItem.gxTpr_Corredorfechaaceptacionconvenio;
-               AV30VisibleColumnCount = (long)(AV30VisibleColumnCount+1);
+               AV30VisibleColumnCount = AV30VisibleColumnCount+1;
             }
             /* Execute user subroutine: 'GRIDDETAILROWROUTINE' */
             GridDetailRowRoutine ();
             if (returnInSub) return;
-            AV40ItemIndex = (int)(AV40ItemIndex+1);
+            AV40ItemIndex = AV40ItemIndex+1;
          }
       }
 

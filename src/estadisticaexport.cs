@@ -164,8 +164,7 @@ namespace GeneXus.Programs {
          CheckStatus ();
          if ( returnInSub )
          {
-            returnInSub = true;
-            if (true) return;
+            return;
          }
          // Runs only after the open succeeded. It starts the sheet empty.
          AV11ExcelDocument.Clear();
@@ -272,8 +271,7 @@ namespace GeneXus.Programs {
          CheckStatus ();
          if ( returnInSub )
          {
-            returnInSub = true;
-            if (true) return;
+            return;
          }
          AV11ExcelDocument.Close();
       }
@@ -291,7 +289,6 @@ namespace GeneXus.Programs {
             AV13ErrorMessage = AV11ExcelDocument.ErrDescription;
             AV11ExcelDocument.Close();
             returnInSub = true;
-            if (true) return;
          }
       }
 
@@ -356,7 +353,6 @@ namespace GeneXus.Programs {
 
       public override void initialize( )
       {
-         AV38Pgmname = "";
          AV9WWPContext = new wwpbaseobjects.SdtWWPContext(context);
          AV11ExcelDocument = new ExcelDocumentI();
          AV18Session = context.GetSession();
@@ -370,7 +366,6 @@ namespace GeneXus.Programs {
          securedText = "";
          AV24ColumnsSelectorAux = new wwpbaseobjects.SdtWWPColumnsSelector(context);
          AV20GridState = new wwpbaseobjects.SdtWWPGridState(context);
-         AV38Pgmname = "EstadisticaExport";
          /* GeneXus formulas. */
          AV38Pgmname = "EstadisticaExport";
          context.Gx_err = 0;
@@ -392,7 +387,6 @@ namespace GeneXus.Programs {
       private string AV12Filename ;
       private IGxSession AV18Session ;
       private IGxSession AV34WebSession ;
-      private string aP0_Filename ;
       private string aP1_ErrorMessage ;
       private ExcelDocumentI AV11ExcelDocument ;
       private GXBaseCollection<SdtSDTUsoCorredor_SDTUsoCorredorItem> AV22SDTUsoCorredor ;
